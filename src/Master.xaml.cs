@@ -41,5 +41,11 @@ namespace LentiAPP
 
             await App.MasterD.Detail.Navigation.PushAsync(new uso());
         }
+
+        async void btnTipos_Clicked(object sender, EventArgs e)
+        {
+            App.MasterD.IsPresented = false;
+            await App.MasterD.Detail.Navigation.PushAsync(new tipos());
+        }
     }
 }

@@ -37,4 +37,16 @@ namespace LentiAPP.Models
         public Northeast northeast { get; set; }
         public Southwest southwest { get; set; }
     }
+
+    public class Northeast
+    {
+        public float lat { get; set; }
+        public float lng { get; set; }
+    }
+
+    public class Southwest
+    {
+        public float lat { get; set; }
+        public float lng { get; set; }
+    }
 }

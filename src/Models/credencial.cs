@@ -14,6 +14,7 @@ namespace LentiAPP.Models
         public static string AsuntoLentillas = "Pedido de reposición";
         public static string AsuntoCitas = "Solicitud de cita";
         public static string EmailContacto = "info@empresa.example";
+        public static string UrlServidor = "http://api.empresa.example/lentiapp/";
 
         /// <summary>
         /// The number is held as an int, so it cannot keep a leading zero or a '+' prefix.

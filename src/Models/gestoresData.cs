@@ -7,7 +7,7 @@ namespace LentiAPP.Models
     /// </summary>
     public class gestoresData
     {
-        public static IList<gestores> Gestores { get; private set; }
+        public static List<gestores> Gestores { get; private set; }
 
         /// <summary>
         /// The static constructor runs once, before Gestores is first used, so every reader sees

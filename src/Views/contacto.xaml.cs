@@ -131,8 +131,8 @@ namespace LentiAPP.Views
             {
                 try
                 {
-                    // The body is HTML, so each user value is HTML-encoded. checkBoxCita stays
-                    // null until the box is first checked, which adds nothing to the body.
+                    // The body is HTML, so each user value is HTML-encoded. checkBoxCita is
+                    // null while the box is unchecked, which adds nothing to the body.
                     string cuerpo = "Solicito cita para la óptica. Mis datos de contacto son:" +
                     "<p><b>Nombre y Apellidos: </b>" + WebUtility.HtmlEncode(EntryNombre.Text) + " " + WebUtility.HtmlEncode(EntryApellidos.Text) +
                     "<p><b>Teléfono: </b>" + WebUtility.HtmlEncode(EntryTelefono.Text) +
@@ -183,7 +183,7 @@ namespace LentiAPP.Views
 
         void chkAceptar_CheckedChanged(System.Object sender, Xamarin.Forms.CheckedChangedEventArgs e)
         {
-            if(e.Value == chkAceptarCita.IsChecked)
+            if(e.Value)
             {
                 // The label text becomes the consent line in the request body.
                 checkBoxCita = lblAceptarCita.Text;
@@ -191,6 +191,7 @@ namespace LentiAPP.Views
             }
             else
             {
+                checkBoxCita = null;
                 lblAceptarCita.IsVisible = false;
             }
         }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading.Tasks;
 
 using Xamarin.Forms;
 using Xamarin.Forms.Maps;
@@ -13,7 +14,6 @@ using System.Net.Http.Headers;
 
 namespace LentiAPP.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class pedir : ContentPage
 
     {
@@ -24,6 +24,8 @@ namespace LentiAPP.Views
         private LogicaPedir peticion;
         private LogicaProductosGestor productogestor;
         private LogicaOpticaGestor opticagestor;
+        private string productoEsNulloGestor, productoEsNullo;
+        private List<string> listadoProductosGestorPKPedir, listadoProductosIDPKPedirA;
         /// <summary>
         /// The form stays hidden until a manager is picked. The handler is attached before the
         /// managers load, so it also sees the selection changes made later.
@@ -136,24 +138,6 @@ namespace LentiAPP.Views
             mostrarDatosGestorAseleccionar();
 
 
-        }
-
-        /// <summary>
-        /// Flips the consent label's visibility on every check change. The label's state depends on
-        /// how many times the box has changed, not on IsChecked itself.
-        /// </summary>
-        private void CheckBox_CheckedChanged(object sender, CheckedChangedEventArgs e)
-        {
-            motivoVisibilidad = lblAceptarReponer.IsVisible;
-
-            if (motivoVisibilidad == true)
-            {
-                lblAceptarReponer.IsVisible = false;
-            }
-            else
-            {
-                lblAceptarReponer.IsVisible = true;
-            }
         }
 
         #endregion funciones visibilidad , limpiar y abrir sitios
@@ -532,6 +516,17 @@ namespace LentiAPP.Views
             PkOpciones.SelectedIndex = -1;
             // Changing IsChecked raises CheckedChanged, which toggles the consent label again.
             chkAceptarReponer.IsChecked = true;
+        }
+
+        /// <summary>
+        /// The device's location, or null when it has none.
+        /// </summary>
+        async Task<Position> Geolocalizarme()
+        {
+            var ubicacion = await Xamarin.Essentials.Geolocation.GetLocationAsync();
+            if (ubicacion == null)
+                return null;
+            return new Position(ubicacion.Latitude, ubicacion.Longitude);
         }
 
     }

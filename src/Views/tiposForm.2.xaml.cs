@@ -5,13 +5,30 @@ using Xamarin.Forms.Xaml;
 
 namespace LentiAPP.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class tiposForm : ContentPage
     {
-        public tiposForm()
-        {
-            InitializeComponent();
-        }
+        // The controls that a tiposForm.xaml would name with x:Name.
+        private StackLayout imgProbar;
+        private Label lblSeleccionarGestorProbar;
+        private Label lblSelGestorProbar;
+        private Picker PkSelGestorProbar;
+        private Label lblNombreGestorPkProbar;
+        private Label lblSeleccionarLentillaProbar;
+        private Label lblSelLentillaProbar;
+        private Picker PkSelLentillaProbar;
+        private Label lblNombreLentillaPkProbar;
+        private StackLayout mostrarFormProbar;
+        private Label lblNombreProbar;
+        private Entry EntryNombreProbar;
+        private Label lblApellidosProbar;
+        private Entry EntryApellidosProbar;
+        private Label lblTelefonoProbar;
+        private Entry EntryTelefonoProbar;
+        private Label lblEmailProbar;
+        private Entry EntryEmailProbar;
+        private CheckBox chkAceptarProbar;
+        private Label lblAceptarProbar;
+        private Button probar;
 
         private void InitializeComponent()
         {

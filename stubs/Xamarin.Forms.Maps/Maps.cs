@@ -1,0 +1,37 @@
+// Stand-in for the Xamarin.Forms.Maps package, which the registry does not serve: only the members
+// that src/ calls. Nothing is drawn; a Map only keeps the region it was built to show.
+namespace Xamarin.Forms.Maps
+{
+    public class Position
+    {
+        public Position(double latitude, double longitude)
+        {
+            Latitude = latitude;
+            Longitude = longitude;
+        }
+
+        public double Latitude { get; }
+        public double Longitude { get; }
+    }
+
+    public class MapSpan
+    {
+        public MapSpan(Position center, double latitudeDegrees, double longitudeDegrees)
+        {
+            Center = center;
+        }
+
+        public Position Center { get; }
+    }
+
+    public class Map
+    {
+        public Map(MapSpan region)
+        {
+            VisibleRegion = region;
+        }
+
+        public bool IsShowingUser { get; set; }
+        public MapSpan VisibleRegion { get; }
+    }
+}
