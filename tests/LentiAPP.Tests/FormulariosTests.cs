@@ -115,6 +115,19 @@ namespace LentiAPP.Tests
             Rellenar(movil, "EntryNombre", "Ana", "EntryApellidos", "Ruiz", "EntryDireccion", "Calle Mayor 1", "EntryEmail", "ana@correo.example", "EntryTelefono", "600111222");
         }
 
+        /// <summary>
+        /// Taps the order button, waits for the page to close with the success alert and returns
+        /// the one mail the order sent.
+        /// </summary>
+        static Servidor.Correo Enviar(Movil movil, string boton)
+        {
+            var antes = Movil.Servidor.Buzon.Count;
+            movil.Ejecutar("tap " + boton);
+            Ayuda.Hasta(() => movil.Pantalla is inicioBotones);
+            Assert.Equal("Pedido de lentillas: Su petición se ha realizado correctamente", movil.Alertas.Last());
+            return Movil.Servidor.Buzon.Skip(antes).Single();
+        }
+
         [Fact]
         public void ReponerEnviaElPedidoConLaUbicacion()
         {
@@ -126,12 +139,7 @@ namespace LentiAPP.Tests
                 movil.Ejecutar("pick PkOpciones 0");
                 movil.Ejecutar("check chkAceptarReponer");
                 var pagina = movil.Pantalla;
-                var antes = Movil.Servidor.Buzon.Count;
-                movil.Ejecutar("tap reponer");
-
-                Ayuda.Hasta(() => movil.Pantalla is inicioBotones);
-                Assert.Equal("Pedido de lentillas: Su petición se ha realizado correctamente", movil.Alertas.Last());
-                var correo = Movil.Servidor.Buzon.Skip(antes).Single();
+                var correo = Enviar(movil, "reponer");
                 Assert.Equal(("gestor2@empresa.example", "Pedido de reposición de lentillas"), (correo.Para, correo.Asunto));
                 foreach (var dato in new[] { "Ana Ruiz", "Calle Mayor 1", "ana@correo.example", "600111222", "comerciales: </b>Sí", DateTime.Now.ToString("dd/MM/yyyy"), "40.4168, -3.7038" })
                     Assert.Contains(dato, correo.Cuerpo);
@@ -167,12 +175,7 @@ namespace LentiAPP.Tests
             var movil = PedirA(3);
             RellenarPedido(movil);
             movil.Ejecutar("pick PkOpciones 1");
-            var antes = Movil.Servidor.Buzon.Count;
-            movil.Ejecutar("tap vaciar");
-
-            Ayuda.Hasta(() => movil.Pantalla is inicioBotones);
-            Assert.Equal("Pedido de lentillas: Su petición se ha realizado correctamente", movil.Alertas.Last());
-            var correo = Movil.Servidor.Buzon.Skip(antes).Single();
+            var correo = Enviar(movil, "vaciar");
             Assert.Equal(("gestor3@empresa.example", "Pedido de vaciado de lentillas"), (correo.Para, correo.Asunto));
             Assert.Contains("Ana Ruiz", correo.Cuerpo);
             Assert.Contains("comerciales: </b>No", correo.Cuerpo);
