@@ -15,20 +15,23 @@ namespace LentiAPP.Views
             NavigationPage.SetHasNavigationBar(this, false);
             // Xamarin.Forms runs this callback on the UI thread, where navigation is allowed.
             Device.StartTimer(TimeSpan.FromSeconds(2), () => {
-                Navigation.PushModalAsync(new MainPage());
-                // Returning false stops the timer; CambioPagina is never set true here, so the
-                // page opens only once, two seconds in.
-                return CambioPagina;
+                // CambioPagina is set when a button has already opened the page.
+                if (!CambioPagina)
+                    Navigation.PushModalAsync(new MainPage());
+                // Returning false stops the timer, so it runs only once, two seconds in.
+                return false;
             });
         }
 
         private void ImageButton_Clicked(object sender, EventArgs e)
         {
+            CambioPagina = true;
             Navigation.PushModalAsync(new MainPage());
         }
 
         private void btnEntrar_Clicked(object sender, EventArgs e)
         {
+            CambioPagina = true;
             Navigation.PushModalAsync(new MainPage());
         }
     }

@@ -38,6 +38,9 @@ namespace LentiAPP.Tests
                 movil.Ejecutar("tap entrar");
                 movil.Ejecutar("tap " + boton);
                 Assert.IsType<inicioBotones>(movil.Pantalla);
+                // The splash's timer does not open a second main screen over it.
+                movil.Ejecutar("wait 3");
+                Assert.Single(movil.App.MainPage.Navigation.ModalStack);
             }
         }
 
