@@ -183,11 +183,11 @@ namespace LentiAPP.Views
 
                     if (myPosition != null)
                     {
-                        // The coordinates are read back from the centre of a 0.5-degree span built
-                        // around the position.
+                        // The coordinates are the position's own: the map's visible region stays
+                        // null until a renderer draws the map, and this one is never drawn.
                         myMap = new Map(new MapSpan(myPosition, 0.5, 0.5)) { IsShowingUser = true };
-                        lat = myMap.VisibleRegion.Center.Latitude;
-                        lng = myMap.VisibleRegion.Center.Longitude;
+                        lat = myPosition.Latitude;
+                        lng = myPosition.Longitude;
                     }
                     else
                     {
@@ -306,8 +306,8 @@ namespace LentiAPP.Views
                     if (myPosition != null)
                     {
                         myMap = new Map(new MapSpan(myPosition, 0.5, 0.5)) { IsShowingUser = true };
-                        lat = myMap.VisibleRegion.Center.Latitude;
-                        lng = myMap.VisibleRegion.Center.Longitude;
+                        lat = myPosition.Latitude;
+                        lng = myPosition.Longitude;
                     }
                     else
                     {

@@ -1,5 +1,6 @@
 // Stand-in for the Xamarin.Forms.Maps package, which the registry does not serve: only the members
-// that src/ calls. Nothing is drawn; a Map only keeps the region it was built to show.
+// that src/ calls. Nothing is drawn, so as in the package, whose renderer sets it, a Map's visible
+// region stays null.
 namespace Xamarin.Forms.Maps
 {
     public class Position
@@ -28,7 +29,6 @@ namespace Xamarin.Forms.Maps
     {
         public Map(MapSpan region)
         {
-            VisibleRegion = region;
         }
 
         public bool IsShowingUser { get; set; }

@@ -170,7 +170,7 @@ namespace LentiAPP.Tests
         }
 
         [Fact]
-        public void VaciarEnviaElPedidoSinUbicacion()
+        public void VaciarEnviaElPedidoConYSinUbicacion()
         {
             var movil = PedirA(3);
             RellenarPedido(movil);
@@ -180,6 +180,19 @@ namespace LentiAPP.Tests
             Assert.Contains("Ana Ruiz", correo.Cuerpo);
             Assert.Contains("comerciales: </b>No", correo.Cuerpo);
             Assert.Contains("Ubicación: </b>0, 0", correo.Cuerpo);
+
+            Environment.SetEnvironmentVariable("LENTIAPP_UBICACION", "40.4168,-3.7038");
+            try
+            {
+                movil = PedirA(3);
+                RellenarPedido(movil);
+                movil.Ejecutar("pick PkOpciones 1");
+                Assert.Contains("Ubicación: </b>40.4168, -3.7038", Enviar(movil, "vaciar").Cuerpo);
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("LENTIAPP_UBICACION", null);
+            }
         }
 
         [Fact]
