@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Threading.Tasks;
 
@@ -165,7 +166,7 @@ namespace LentiAPP.Views
                 var recibirComunicaciones = valorRecibirEmails();
                 // The date is formatted as day/month/year, e.g. "07/03/2024", whatever the device
                 // culture.
-                var fechaRealizacion = DateTime.Now.ToString("dd/MM/yyyy");
+                var fechaRealizacion = DateTime.Now.ToString("dd/MM/yyyy", CultureInfo.InvariantCulture);
                 var cantidadP = 0;
                 var estado = "0";
                 double lat = 0;
@@ -225,8 +226,8 @@ namespace LentiAPP.Views
                         fecha = fechaRealizacion,
                         estado = estado,
                         Comunicaciones = recibirComunicaciones,
-                        LatOptica = lat.ToString(),
-                        LngOptica = lng.ToString(),
+                        LatOptica = lat.ToString(CultureInfo.InvariantCulture),
+                        LngOptica = lng.ToString(CultureInfo.InvariantCulture),
                         ProductosPedirCliente = productousuario
                     };
                     //envair email a gestor
@@ -249,8 +250,8 @@ namespace LentiAPP.Views
                         fecha = fechaRealizacion,
                         estado = estado,
                         Comunicaciones = recibirComunicaciones,
-                        LatOptica = lat.ToString(),
-                        LngOptica = lng.ToString(),
+                        LatOptica = lat.ToString(CultureInfo.InvariantCulture),
+                        LngOptica = lng.ToString(CultureInfo.InvariantCulture),
                         ProductosPedirCliente = productousuario
                     };
                     //envair email a gestor
@@ -286,7 +287,7 @@ namespace LentiAPP.Views
                 var apellidoUruario = EntryApellidos.Text ?? "";
                 var telefonoUsuario = EntryTelefono.Text ?? "";
                 var recibirComunicaciones = valorRecibirEmails();
-                var fechaRealizacion = DateTime.Now.ToString("dd/MM/yyyy");
+                var fechaRealizacion = DateTime.Now.ToString("dd/MM/yyyy", CultureInfo.InvariantCulture);
                 var motivopedidoGestor = productoEsNulloGestor;
                 var motivopedidoID = productoEsNullo;
 
@@ -342,8 +343,8 @@ namespace LentiAPP.Views
                         fecha = fechaRealizacion,
                         estado = estado,
                         Comunicaciones = recibirComunicaciones,
-                        LatOptica = lat.ToString(),
-                        LngOptica = lng.ToString(),
+                        LatOptica = lat.ToString(CultureInfo.InvariantCulture),
+                        LngOptica = lng.ToString(CultureInfo.InvariantCulture),
                         ProductosPedirCliente = productousuario,
                         ListadoProductosGestorOtros = listadoProductosGestorPKPedir,
                         ListadoProductosIDOtros = listadoProductosIDPKPedirA,
@@ -369,8 +370,8 @@ namespace LentiAPP.Views
                         fecha = fechaRealizacion,
                         estado = estado,
                         Comunicaciones = recibirComunicaciones,
-                        LatOptica = lat.ToString(),
-                        LngOptica = lng.ToString(),
+                        LatOptica = lat.ToString(CultureInfo.InvariantCulture),
+                        LngOptica = lng.ToString(CultureInfo.InvariantCulture),
                         ProductosPedirCliente = productousuario,
                         ListadoProductosGestorOtros = listadoProductosGestorPKPedir,
                         ListadoProductosIDOtros = listadoProductosIDPKPedirA,
