@@ -1,6 +1,5 @@
 // Stand-in for the Xamarin.Forms.Maps package, which the registry does not serve: only the members
-// that src/ calls. Nothing is drawn, so as in the package, whose renderer sets it, a Map's visible
-// region stays null.
+// that src/ calls. Nothing is drawn and nothing is kept.
 namespace Xamarin.Forms.Maps
 {
     public class Position
@@ -19,10 +18,7 @@ namespace Xamarin.Forms.Maps
     {
         public MapSpan(Position center, double latitudeDegrees, double longitudeDegrees)
         {
-            Center = center;
         }
-
-        public Position Center { get; }
     }
 
     public class Map
@@ -32,6 +28,5 @@ namespace Xamarin.Forms.Maps
         }
 
         public bool IsShowingUser { get; set; }
-        public MapSpan VisibleRegion { get; }
     }
 }
