@@ -81,7 +81,7 @@ namespace LentiAPP.Views
             // default map app opens through Xamarin.Essentials.
             if (await Launcher.CanOpenAsync("comgooglemaps://"))
             {
-                await Launcher.OpenAsync($"comgooglemaps://?q={latitud},{longitud}({placeName})");
+                await Launcher.OpenAsync(FormattableString.Invariant($"comgooglemaps://?q={latitud},{longitud}({placeName})"));
             }
             else
             {
