@@ -32,7 +32,7 @@ namespace LentiAPP.Models
     public class Viewport
     {
         /// <summary>
-        /// The two corners bound the viewport. Both types are declared elsewhere.
+        /// The two corners bound the viewport. Both types are declared below.
         /// </summary>
         public Northeast northeast { get; set; }
         public Southwest southwest { get; set; }
