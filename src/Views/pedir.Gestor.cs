@@ -13,7 +13,7 @@ namespace LentiAPP.Views
         /// Stores the chosen manager app-wide so later steps can read it; the picker order must
         /// match gestoresData.Gestores.
         /// </summary>
-        void bj(System.Object sender, System.EventArgs e)
+        void GuardarGestorSeleccionado(System.Object sender, System.EventArgs e)
         {
             App._GestorSelected = gestoresData.Gestores[PkSelPedirProbar.SelectedIndex];
 

@@ -11,7 +11,7 @@ namespace LentiAPP.Views
         /// Stores the advisor picked in the trial form's list on the app-wide field, so the choice
         /// is still there after this page is closed.
         /// </summary>
-        private void dc(object sender, EventArgs e)
+        private void GuardarGestorSeleccionado(object sender, EventArgs e)
         {
             App._GestorSelected = gestoresData.Gestores[PkSelGestorProbar.SelectedIndex];
         }
