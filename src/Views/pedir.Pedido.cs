@@ -19,7 +19,7 @@ namespace LentiAPP.Views
 
     {
         private bool motivoVisibilidad;
-        private string emailgesto, nombregestor, emailtienda, emailclienteoptica;
+        private string emailgestor, nombregestor, emailtienda, emailclienteoptica;
         private List<LogicaGestores> gestores = new List<LogicaGestores>();
         private LogicaGestores gestoractual;
         private LogicaPedir peticion;
@@ -63,7 +63,7 @@ namespace LentiAPP.Views
         /// Fills the order-reason picker only when the optician lookup succeeds. "Reponer" must
         /// stay at index 0 and "Vaciar" at index 1, because the send handlers test those indexes.
         /// </summary>
-        async void BtnCargarOptica(String emailoptica)
+        async void cargarOptica(String emailoptica)
         {
             opticagestor = await MainPage.client.GetOpticaGestorAsync(emailoptica);
 
@@ -90,7 +90,7 @@ namespace LentiAPP.Views
         /// Stores the product data for the chosen manager. The send handlers require both the
         /// object and its productos list to be non-null.
         /// </summary>
-        async void CbCargarProductos(String emailoptica)
+        async void cargarProductos(String emailoptica)
         {
 
             productogestor = await MainPage.client.GetProductoGestorAsync(emailoptica);
@@ -112,14 +112,14 @@ namespace LentiAPP.Views
                 // to gestores[N - 1].
                 gestoractual = gestores.ElementAt(PkSelPedirProbar.SelectedIndex - 1);
                 mostrarFormPedir.IsVisible = true;
-                emailgesto = gestoractual.email;
+                emailgestor = gestoractual.email;
                 // This takes the whole picker text, "email -- nombre", not just the name.
                 nombregestor = PkSelPedirProbar.Items[PkSelPedirProbar.SelectedIndex];
                 // Both lookups are async void and run without being awaited. opticagestor and
                 // productogestor fill in later, and the send handlers read them when a button is
                 // tapped.
-                BtnCargarOptica(gestoractual.email);
-                CbCargarProductos(gestoractual.email);
+                cargarOptica(gestoractual.email);
+                cargarProductos(gestoractual.email);
             }
             else
             {
@@ -156,12 +156,12 @@ namespace LentiAPP.Views
             }
             else
             {
-                var emailGestor = emailgesto;
+                var emailGestor = emailgestor;
 
                 var emailCliente = EntryEmail.Text ?? "";
-                var direccionUruario = EntryDireccion.Text ?? "";
+                var direccionUsuario = EntryDireccion.Text ?? "";
                 var nombreUsuario = EntryNombre.Text ?? "";
-                var apellidoUruario = EntryApellidos.Text ?? "";
+                var apellidoUsuario = EntryApellidos.Text ?? "";
                 var telefonoUsuario = EntryTelefono.Text ?? "";
                 var recibirComunicaciones = valorRecibirEmails();
                 // The date is formatted as day/month/year, e.g. "07/03/2024", whatever the device
@@ -207,7 +207,7 @@ namespace LentiAPP.Views
                 // Option 0 ("Reponer") needs every field filled and an "@" in the customer e-mail.
                 // Any other option, including no selection (-1), needs only the two e-mails and
                 // the "@".
-                if ((opticagestor != null) && (opticagestor.opticas != null) && (productogestor != null) && (productogestor.productos != null) && ((emailCliente.Length > 0) && (emailGestor.Length > 0)) && (emailCliente.Contains("@") == true) && (direccionUruario.Length > 0) && (nombreUsuario.Length > 0) && (apellidoUruario.Length > 0) && (telefonoUsuario.Length > 0) && (PkOpciones.SelectedIndex == 0))
+                if ((opticagestor != null) && (opticagestor.opticas != null) && (productogestor != null) && (productogestor.productos != null) && ((emailCliente.Length > 0) && (emailGestor.Length > 0)) && (emailCliente.Contains("@") == true) && (direccionUsuario.Length > 0) && (nombreUsuario.Length > 0) && (apellidoUsuario.Length > 0) && (telefonoUsuario.Length > 0) && (PkOpciones.SelectedIndex == 0))
                 {
                     // The customer product list is always sent empty, and the quantity is always
                     // "0".
@@ -218,9 +218,9 @@ namespace LentiAPP.Views
                         email = emailGestor,
                         nombreGestor = nombregestor,
                         emailCliente = emailCliente,
-                        direccionUsage = direccionUruario,
+                        direccionUsage = direccionUsuario,
                         nombreUsuario = nombreUsuario,
-                        apellidoUsuario = apellidoUruario,
+                        apellidoUsuario = apellidoUsuario,
                         telefono = telefonoUsuario,
                         cantidad = cantidadP.ToString(),
                         fecha = fechaRealizacion,
@@ -231,7 +231,7 @@ namespace LentiAPP.Views
                         ProductosPedirCliente = productousuario
                     };
                     //envair email a gestor
-                    getEnviarEmailGestorReponer(peticion);
+                    enviarEmailGestorReponer(peticion);
 
                 }
                 else if ((opticagestor != null) && (opticagestor.opticas != null) && (productogestor != null) && (productogestor.productos != null) && ((emailCliente.Length > 0) && (emailGestor.Length > 0)) && (emailCliente.Contains("@") == true) && !(PkOpciones.SelectedIndex == 0))
@@ -242,9 +242,9 @@ namespace LentiAPP.Views
                         email = emailGestor,
                         nombreGestor = nombregestor,
                         emailCliente = emailCliente,
-                        direccionUsage = direccionUruario,
+                        direccionUsage = direccionUsuario,
                         nombreUsuario = nombreUsuario,
-                        apellidoUsuario = apellidoUruario,
+                        apellidoUsuario = apellidoUsuario,
                         telefono = telefonoUsuario,
                         cantidad = cantidadP.ToString(),
                         fecha = fechaRealizacion,
@@ -255,7 +255,7 @@ namespace LentiAPP.Views
                         ProductosPedirCliente = productousuario
                     };
                     //envair email a gestor
-                    getEnviarEmailGestorReponer(peticion);
+                    enviarEmailGestorReponer(peticion);
 
                 }
                 else
@@ -280,11 +280,11 @@ namespace LentiAPP.Views
             }
             else
             {
-                var gestorEmail = emailgesto;
+                var gestorEmail = emailgestor;
                 var emailCliente = EntryEmail.Text ?? "";
-                var direccionUruario = EntryDireccion.Text ?? "";
+                var direccionUsuario = EntryDireccion.Text ?? "";
                 var nombreUsuario = EntryNombre.Text ?? "";
-                var apellidoUruario = EntryApellidos.Text ?? "";
+                var apellidoUsuario = EntryApellidos.Text ?? "";
                 var telefonoUsuario = EntryTelefono.Text ?? "";
                 var recibirComunicaciones = valorRecibirEmails();
                 var fechaRealizacion = DateTime.Now.ToString("dd/MM/yyyy", CultureInfo.InvariantCulture);
@@ -326,7 +326,7 @@ namespace LentiAPP.Views
 
                 // Option 1 ("Vaciar") also needs an "@" in the manager e-mail. Any other option
                 // gets the same field checks except that one.
-                if ((opticagestor != null) && (opticagestor.opticas != null) && (productogestor != null) && (productogestor.productos != null) && ((emailCliente.Length > 0) && (gestorEmail.Length > 0) && (gestorEmail.Contains("@") == true)) && (emailCliente.Contains("@") == true) && (direccionUruario.Length > 0) && (nombreUsuario.Length > 0) && (apellidoUruario.Length > 0) && (telefonoUsuario.Length > 0) && (PkOpciones.SelectedIndex == 1))
+                if ((opticagestor != null) && (opticagestor.opticas != null) && (productogestor != null) && (productogestor.productos != null) && ((emailCliente.Length > 0) && (gestorEmail.Length > 0) && (gestorEmail.Contains("@") == true)) && (emailCliente.Contains("@") == true) && (direccionUsuario.Length > 0) && (nombreUsuario.Length > 0) && (apellidoUsuario.Length > 0) && (telefonoUsuario.Length > 0) && (PkOpciones.SelectedIndex == 1))
                 {
                     var productousuario = new List<LogicaProductosCantidad>();
 
@@ -335,9 +335,9 @@ namespace LentiAPP.Views
                         email = gestorEmail,
                         nombreGestor = nombregestor,
                         emailCliente = emailCliente,
-                        direccionUsage = direccionUruario,
+                        direccionUsage = direccionUsuario,
                         nombreUsuario = nombreUsuario,
-                        apellidoUsuario = apellidoUruario,
+                        apellidoUsuario = apellidoUsuario,
                         telefono = telefonoUsuario,
                         cantidad = cantidadP.ToString(),
                         fecha = fechaRealizacion,
@@ -352,9 +352,9 @@ namespace LentiAPP.Views
                         motivopedidoID = motivopedidoID
                     };
                     //envair email a gestor
-                    getEnviarEmailGestorVaciar(peticion);
+                    enviarEmailGestorVaciar(peticion);
                 }
-                else if ((opticagestor != null) && (opticagestor.opticas != null) && (productogestor != null) && (productogestor.productos != null) && ((emailCliente.Length > 0) && (gestorEmail.Length > 0)) && (emailCliente.Contains("@") == true) && (direccionUruario.Length > 0) && (nombreUsuario.Length > 0) && (apellidoUruario.Length > 0) && (telefonoUsuario.Length > 0) && !(PkOpciones.SelectedIndex == 1))
+                else if ((opticagestor != null) && (opticagestor.opticas != null) && (productogestor != null) && (productogestor.productos != null) && ((emailCliente.Length > 0) && (gestorEmail.Length > 0)) && (emailCliente.Contains("@") == true) && (direccionUsuario.Length > 0) && (nombreUsuario.Length > 0) && (apellidoUsuario.Length > 0) && (telefonoUsuario.Length > 0) && !(PkOpciones.SelectedIndex == 1))
                 {
                     var productousuario = new List<LogicaProductosCantidad>();
                     peticion = new LogicaPedir
@@ -362,9 +362,9 @@ namespace LentiAPP.Views
                         email = gestorEmail,
                         nombreGestor = nombregestor,
                         emailCliente = emailCliente,
-                        direccionUsage = direccionUruario,
+                        direccionUsage = direccionUsuario,
                         nombreUsuario = nombreUsuario,
-                        apellidoUsuario = apellidoUruario,
+                        apellidoUsuario = apellidoUsuario,
                         telefono = telefonoUsuario,
                         cantidad = cantidadP.ToString(),
                         fecha = fechaRealizacion,
@@ -380,7 +380,7 @@ namespace LentiAPP.Views
                         
                     };
                     //envair email a gestor
-                    getEnviarEmailGestorVaciar(peticion);
+                    enviarEmailGestorVaciar(peticion);
                     
                 }
                 else
@@ -397,16 +397,16 @@ namespace LentiAPP.Views
         /// </summary>
         private String valorRecibirEmails()
         {
-            var aceptarCOmunicaciones = "";
+            var aceptarComunicaciones = "";
             if (chkAceptarReponer.IsChecked == false)
             {
-                aceptarCOmunicaciones = "0";
+                aceptarComunicaciones = "0";
             }
             else
             {
-                aceptarCOmunicaciones = "1";
+                aceptarComunicaciones = "1";
             }
-            return aceptarCOmunicaciones;
+            return aceptarComunicaciones;
         }
 
 
@@ -414,12 +414,12 @@ namespace LentiAPP.Views
         /// Sends the "reponer" request. On success it shows the message, leaves the page and then
         /// resets the form. Any other outcome leaves the page open with the entered data.
         /// </summary>
-        private async void getEnviarEmailGestorReponer(LogicaPedir predir)
+        private async void enviarEmailGestorReponer(LogicaPedir pedido)
         {
             try
             {
                 // A null response is treated as a failed send, the same as a false result.
-                var responsePedir = await MainPage.client.PostBolMailgestorreponerAsync(predir);
+                var responsePedir = await MainPage.client.PostBolMailgestorreponerAsync(pedido);
 
                 if (responsePedir != null)
                 {
@@ -458,11 +458,11 @@ namespace LentiAPP.Views
         /// Same flow as the reponer send, but a successful send only leaves the page. The form is
         /// not reset.
         /// </summary>
-        private async void getEnviarEmailGestorVaciar(LogicaPedir predir)
+        private async void enviarEmailGestorVaciar(LogicaPedir pedido)
         {
             try
             {
-                var responsePedir = await MainPage.client.PostBolMailgestorvaciarAsync(predir);
+                var responsePedir = await MainPage.client.PostBolMailgestorvaciarAsync(pedido);
 
                 if (responsePedir != null)
                 {
