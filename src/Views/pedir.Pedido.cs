@@ -174,7 +174,6 @@ namespace LentiAPP.Views
 
                 //Geolocalizacion
                 Position myPosition;
-                Map myMap;
                 try
                 {
                     // Location is best effort. A null position or any exception leaves lat/lng at
@@ -184,9 +183,6 @@ namespace LentiAPP.Views
 
                     if (myPosition != null)
                     {
-                        // The coordinates are the position's own: the map's visible region stays
-                        // null until a renderer draws the map, and this one is never drawn.
-                        myMap = new Map(new MapSpan(myPosition, 0.5, 0.5)) { IsShowingUser = true };
                         lat = myPosition.Latitude;
                         lng = myPosition.Longitude;
                     }
@@ -197,9 +193,8 @@ namespace LentiAPP.Views
                     }
 
                 }
-                catch (Exception ex)
+                catch (Exception)
                 {
-                    String errorEx = ex.ToString();
                     lat = 0;
                     lng = 0;
                 }
@@ -298,7 +293,6 @@ namespace LentiAPP.Views
 
                 //Geolocalizacion
                 Position myPosition;
-                Map myMap;
                 try
                 {
                     myPosition = await this.Geolocalizarme();
@@ -306,7 +300,6 @@ namespace LentiAPP.Views
 
                     if (myPosition != null)
                     {
-                        myMap = new Map(new MapSpan(myPosition, 0.5, 0.5)) { IsShowingUser = true };
                         lat = myPosition.Latitude;
                         lng = myPosition.Longitude;
                     }
@@ -317,9 +310,8 @@ namespace LentiAPP.Views
                     }
 
                 }
-                catch (Exception ex)
+                catch (Exception)
                 {
-                    String errorEx = ex.ToString();
                     lat = 0;
                     lng = 0;
                 }
@@ -423,8 +415,7 @@ namespace LentiAPP.Views
 
                 if (responsePedir != null)
                 {
-                    var bolenviarmailgeestorpdir = responsePedir.getBolMailgestorreponer();
-                    if (bolenviarmailgeestorpdir == true)
+                    if (responsePedir.getBolMailgestorreponer())
                     {
                         MessageDialog infoPed = new MessageDialog(AppResources.peticionRealizada, AppResources.infoPedidoTitulo);
                         await infoPed.MostrarInformacion();
@@ -445,9 +436,8 @@ namespace LentiAPP.Views
                 }
 
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                String exe = ex.ToString();
                 MessageDialog ed = new MessageDialog(AppResources.errorGeneral, AppResources.infoPedidoTitulo);
                 await ed.MostrarInformacion();
             }
@@ -466,8 +456,7 @@ namespace LentiAPP.Views
 
                 if (responsePedir != null)
                 {
-                    var bolenviarmailgeestorpdir = responsePedir.getBolMailgestorvaciar();
-                    if (bolenviarmailgeestorpdir == true)
+                    if (responsePedir.getBolMailgestorvaciar())
                     {
                         MessageDialog infoPed = new MessageDialog(AppResources.peticionRealizada, AppResources.infoPedidoTitulo);
                         await infoPed.MostrarInformacion();
@@ -488,9 +477,8 @@ namespace LentiAPP.Views
                 }
                
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                String exe = ex.ToString();
                 MessageDialog ed = new MessageDialog(AppResources.errorGeneral, AppResources.infoPedidoTitulo);
                 await ed.MostrarInformacion();
             }

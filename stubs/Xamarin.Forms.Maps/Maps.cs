@@ -13,20 +13,4 @@ namespace Xamarin.Forms.Maps
         public double Latitude { get; }
         public double Longitude { get; }
     }
-
-    public class MapSpan
-    {
-        public MapSpan(Position center, double latitudeDegrees, double longitudeDegrees)
-        {
-        }
-    }
-
-    public class Map
-    {
-        public Map(MapSpan region)
-        {
-        }
-
-        public bool IsShowingUser { get; set; }
-    }
 }
