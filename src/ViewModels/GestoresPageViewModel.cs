@@ -10,7 +10,7 @@ namespace LentiAPP.ViewModels
     class GestoresPageViewModel : ViewModelBase
     {
         private gestores selectedGestor;
-        public IList<gestores> Gestor
+        public IList<gestores> Gestores
         {
             // Every instance returns the same list object, so a change made through one page shows
             // up in every other.
