@@ -42,7 +42,7 @@ namespace LentiAPP.Views
             imgProbar.IsVisible = true;
             lblSeleccionarLentillaProbar.IsVisible = true;
             
-            ScrollView grid = new ScrollView();
+            ScrollView scroll = new ScrollView();
             StackLayout stack = new StackLayout
             {
                 Children = { imgProbar, lblSeleccionarGestorProbar,
@@ -51,8 +51,8 @@ namespace LentiAPP.Views
                 Margin = new Thickness(20, 35, 20, 20)
             };
 
-            grid.Content = stack;
-            Content = grid;
+            scroll.Content = stack;
+            Content = scroll;
 
             BindingContext = new GestoresPageViewModel();
         }
