@@ -9,11 +9,11 @@ namespace LentiAPP.Views
 {
     public class PhP_Send : ContentPage
     {
-        public PhP_Send(string sourceTest)
+        public PhP_Send(string url)
         {
             // Shows the server's response URL below a fixed confirmation heading.
             var txtInfo = new Label() { Text = "Formulario Enviado", FontSize = Device.GetNamedSize(NamedSize.Large, typeof(Label)), HorizontalOptions = LayoutOptions.Center };
-            var web = new WebView { Source = new UrlWebViewSource { Url = sourceTest }, VerticalOptions = LayoutOptions.FillAndExpand };
+            var web = new WebView { Source = new UrlWebViewSource { Url = url }, VerticalOptions = LayoutOptions.FillAndExpand };
 
 
             // Returns to the previous page after one second; returning false stops the timer so
